@@ -1,0 +1,6 @@
+namespace PrinoVex.Web.DataProvider.Model.User
+{
+    public class ProcessedItem : ProcessedItemBase
+    {
+    }
+}
