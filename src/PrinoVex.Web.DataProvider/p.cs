@@ -118,6 +118,60 @@ namespace PrinoVex.Web.DataProvider.Repositories
 		void SelectAllUsersForMigration(bool isSelect);
 	}
 }
+namespace PrinoVex.Web.DataProvider.Repositories
+{
+	public interface IProfileRepository : IBaseRepository<Model.Migration.Profile>
+	{
+	}
+}
+namespace PrinoVex.Web.DataProvider.Repositories
+{
+	public interface IProfileJobRepository : IBaseRepository<Model.Migration.ProfileJob>
+	{
+	}
+}
+namespace PrinoVex.Web.DataProvider.Repositories
+{
+	public interface IUserJobRepository : IBaseRepository<Model.Migration.UserJob>
+	{
+	}
+}
+namespace PrinoVex.Web.DataProvider.Repositories
+{
+	public interface IGroupRepository : IBaseRepository<Model.Migration.Group>
+	{
+	}
+}
+namespace PrinoVex.Web.DataProvider.Repositories
+{
+	public interface ILicenceRepository : IBaseRepository<Model.Migration.LicenceInfo>
+	{
+	}
+}
+namespace PrinoVex.Web.DataProvider.Repositories
+{
+	public interface ICategoryJobRepository : IBaseRepository<Model.User.CategoryJob>
+	{
+	}
+}
+namespace PrinoVex.Web.DataProvider.Repositories
+{
+	public interface IFolderRepository : IBaseRepository<Model.User.Folder>
+	{
+	}
+}
+namespace PrinoVex.Web.DataProvider.Repositories
+{
+	public interface IThreadRepository : IBaseRepository<Model.User.Thread>
+	{
+	}
+}
+namespace PrinoVex.Web.DataProvider.Repositories
+{
+	public interface IProcessedItemRepository : IBaseRepository<Model.User.ProcessedItem>
+	{
+	}
+}
 namespace PrinoVex.Web.DataProvider.Model
 {
 	[Flags]

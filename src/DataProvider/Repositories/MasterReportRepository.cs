@@ -26,7 +26,7 @@ namespace PrinoVex.Web.DataProvider.Repositories
         [MethodImpl(MethodImplOptions.NoInlining)]
         public List<UserMigrationSummary> GetUserMigrationDetails()
         {
-            return GetDbContext().UserMigrationSummary.FromSql(" SELECT * FROM UserMigrationSummary").ToListAsync().Result;
+            return GetDbContext().UserMigrationSummary.FromSqlRaw(" SELECT * FROM UserMigrationSummary").ToListAsync().Result;
         }
     }
 }

@@ -32,11 +32,16 @@ namespace PrinoVex.Web.DataProvider.Model.Migration
             optionsBuilder.UseSqlite("Filename=" + dbPath);
             base.OnConfiguring(optionsBuilder);
         }
+        protected override void OnModelCreating(ModelBuilder modelBuilder)
+        {
+            modelBuilder.Entity<UserMigrationSummary>().HasNoKey().ToView("UserMigrationSummary");
+            base.OnModelCreating(modelBuilder);
+        }
         private void CreateDataBaseViews()
         {
             try
             {
-                Database.ExecuteSqlCommand(PrepareUserSummaryView());
+                Database.ExecuteSqlRaw(PrepareUserSummaryView());
             }
             catch (Exception)
             {
@@ -79,6 +84,6 @@ namespace PrinoVex.Web.DataProvider.Model.Migration
         private DbSet<LicenceInfo> LicenceInfoEntity { get; set; }
         private DbSet<UserJob> UserJobEntity { get; set; }
         private DbSet<Group> GroupIDEntity { get; set; }
-        public DbQuery<UserMigrationSummary> UserMigrationSummary { get; set; }
+        public DbSet<UserMigrationSummary> UserMigrationSummary { get; set; }
     }
 }

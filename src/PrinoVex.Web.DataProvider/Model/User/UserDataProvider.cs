@@ -23,8 +23,8 @@ namespace PrinoVex.Web.DataProvider.Model.User
         #endregion
 
         #region DbQueries
-        public DbQuery<UserCategoryDetails> CategoryDetails { get; set; }
-        public DbQuery<UserAllCategorySummary> UserAllCategorySummary { get; set; }
+        public DbSet<UserCategoryDetails> CategoryDetails { get; set; }
+        public DbSet<UserAllCategorySummary> UserAllCategorySummary { get; set; }
         #endregion
 
         #region Constructor
@@ -57,6 +57,8 @@ namespace PrinoVex.Web.DataProvider.Model.User
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
+            modelBuilder.Entity<UserCategoryDetails>().HasNoKey().ToView(null);
+            modelBuilder.Entity<UserAllCategorySummary>().HasNoKey().ToView("Summary");
             base.OnModelCreating(modelBuilder);
         }
 
@@ -74,16 +76,16 @@ namespace PrinoVex.Web.DataProvider.Model.User
                         FolderPathRequired = false;
                     }
 
-                    Database.ExecuteSqlCommand(PrepareAllItemsView(CategoryType, FolderPathRequired));
+                    Database.ExecuteSqlRaw(PrepareAllItemsView(CategoryType, FolderPathRequired));
 
-                    Database.ExecuteSqlCommand(PrepareAllFailedItemsView(CategoryType, FolderPathRequired));
+                    Database.ExecuteSqlRaw(PrepareAllFailedItemsView(CategoryType, FolderPathRequired));
 
-                    Database.ExecuteSqlCommand(PrepareAllFolderItemsView(CategoryType));
+                    Database.ExecuteSqlRaw(PrepareAllFolderItemsView(CategoryType));
 
-                    Database.ExecuteSqlCommand(PrepareAllFailedFolderItemsView(CategoryType));
+                    Database.ExecuteSqlRaw(PrepareAllFailedFolderItemsView(CategoryType));
                 }
 
-                Database.ExecuteSqlCommand("CREATE VIEW  Summary AS Select * From (" +
+                Database.ExecuteSqlRaw("CREATE VIEW  Summary AS Select * From (" +
                     PrepareCategorySummaryQuery(CategoryType.Document) + " UNION ALL " +
                     PrepareCategorySummaryQuery(CategoryType.Calendar) + " UNION ALL " +
                     PrepareCategorySummaryQuery(CategoryType.Contact) + " UNION ALL " +
@@ -113,11 +115,11 @@ namespace PrinoVex.Web.DataProvider.Model.User
         {
             if (FolderPathRequired)
             {
-                return "CREATE VIEW " + CategoryType + "_Failed AS " + PrepareItemFolderJoinQuery(FolderPathRequired) + " and Item.CategoryType = " + (int)CategoryType + " and Item.Status = " + (int)ProcessedItemStatus.Failed + " ORDER By SourceFolder.SourcePath, Item.sourceName";
+                return "CREATE VIEW " + CategoryType + "_Failed AS " + PrepareItemFolderJoinQuery(FolderPathRequired) + " and Item.CategoryType = " + (int)CategoryType + " and Item.Status = " + (int)MigrationStatus.Error + " ORDER By SourceFolder.SourcePath, Item.sourceName";
             }
             else
             {
-                return "CREATE VIEW " + CategoryType + "_Failed AS " + PrepareItemFolderJoinQuery(FolderPathRequired) + " and Item.CategoryType = " + (int)CategoryType + " and Item.Status = " + (int)ProcessedItemStatus.Failed + " ORDER By Item.sourceName";
+                return "CREATE VIEW " + CategoryType + "_Failed AS " + PrepareItemFolderJoinQuery(FolderPathRequired) + " and Item.CategoryType = " + (int)CategoryType + " and Item.Status = " + (int)MigrationStatus.Error + " ORDER By Item.sourceName";
             }
         }
 
@@ -130,7 +132,7 @@ namespace PrinoVex.Web.DataProvider.Model.User
         [MethodImpl(MethodImplOptions.NoInlining)]
         string PrepareAllFailedFolderItemsView(CategoryType CategoryType)
         {
-            return "CREATE VIEW " + CategoryType + "_Folder_Failed AS " + PrepareFolderQuery() + " and CategoryType = " + (int)CategoryType + " and Status = " + (int)ProcessedItemStatus.Failed + "  ORDER By SourcePath, sourceName";
+            return "CREATE VIEW " + CategoryType + "_Folder_Failed AS " + PrepareFolderQuery() + " and CategoryType = " + (int)CategoryType + " and Status = " + (int)MigrationStatus.Error + "  ORDER By SourcePath, sourceName";
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -207,12 +209,12 @@ namespace PrinoVex.Web.DataProvider.Model.User
             return @"SELECT  Category, IFNULL(sum(TotalItems),0) TotalItems, IFNULL(sum(TotalItemsSize),0) TotalItemsSize, IFNULL(sum(CompletedItems),0) CompletedItems, IFNULL(sum(CompletedItemsSize),0) CompletedItemsSize, IFNULL(sum(FailedItems),0) FailedItems, IFNULL(sum(FailedItemsSizes),0) FailedItemsSizes, IFNULL(sum(TotalFolders),0) TotalFolders, IFNULL(sum(TotalFailedFolders),0) TotalFailedFolders  FROM (
                       SELECT '" + categoryType.ToString() + @"' Category, count(*) as TotalItems, null TotalItemsSize, null CompletedItems, null CompletedItemsSize, null FailedItems, null FailedItemsSizes, null TotalFolders, null TotalFailedFolders  FROM ProcessedItem Where Discriminator = 'ProcessedItem' and CategoryType = " + (int)categoryType + @" UNION ALL
                       SELECT '" + categoryType.ToString() + @"' Category, null as TotalItems, sum(Size) TotalItemsSize, null CompletedItems, null CompletedItemsSize, null FailedItems, null FailedItemsSizes, null TotalFolders, null TotalFailedFolders FROM ProcessedItem Where Discriminator = 'ProcessedItem' and CategoryType = " + (int)categoryType + @" UNION ALL
-                      SELECT '" + categoryType.ToString() + @"' Category, null TotalItems, null TotalItemsSize, count(*) CompletedItems, null CompletedItemsSize, null as FailedItems, null FailedItemsSizes, null TotalFolders, null TotalFailedFolders FROM ProcessedItem Where Discriminator = 'ProcessedItem'  and CategoryType = " + (int)categoryType + @" and (Status = " + (int)ProcessedItemStatus.Completed + " or Status = " + (int)ProcessedItemStatus.Partial + @") UNION ALL
-                      SELECT '" + categoryType.ToString() + @"' Category, null TotalItems, null TotalItemsSize, null CompletedItems, sum(Size) CompletedItemsSize, null as FailedItems, null FailedItemsSizes, null TotalFolders, null TotalFailedFolders FROM ProcessedItem Where Discriminator = 'ProcessedItem' and CategoryType = " + (int)categoryType + @" and (Status = " + (int)ProcessedItemStatus.Completed + " or Status = " + (int)ProcessedItemStatus.Partial + @") UNION ALL
-                      SELECT '" + categoryType.ToString() + @"' Category, null TotalItems, null TotalItemsSize, null CompletedItems, null CompletedItemsSize, count(*) as FailedItems, null FailedItemsSizes, null TotalFolders, null TotalFailedFolders FROM ProcessedItem Where Discriminator = 'ProcessedItem'  and CategoryType = " + (int)categoryType + @" and Status = " + (int)ProcessedItemStatus.Failed + @" UNION ALL
-                      SELECT '" + categoryType.ToString() + @"' Category, null TotalItems, null TotalItemsSize, null CompletedItems, null CompletedItemsSize, null as FailedItems, sum(Size) FailedItemsSizes, null TotalFolders, null TotalFailedFolders FROM ProcessedItem Where Discriminator = 'ProcessedItem' and CategoryType = " + (int)categoryType + @" and Status = " + (int)ProcessedItemStatus.Failed + @" UNION ALL
+                      SELECT '" + categoryType.ToString() + @"' Category, null TotalItems, null TotalItemsSize, count(*) CompletedItems, null CompletedItemsSize, null as FailedItems, null FailedItemsSizes, null TotalFolders, null TotalFailedFolders FROM ProcessedItem Where Discriminator = 'ProcessedItem'  and CategoryType = " + (int)categoryType + @" and (Status = " + (int)MigrationStatus.Completed + " or Status = " + (int)MigrationStatus.CompletedWithError + @") UNION ALL
+                      SELECT '" + categoryType.ToString() + @"' Category, null TotalItems, null TotalItemsSize, null CompletedItems, sum(Size) CompletedItemsSize, null as FailedItems, null FailedItemsSizes, null TotalFolders, null TotalFailedFolders FROM ProcessedItem Where Discriminator = 'ProcessedItem' and CategoryType = " + (int)categoryType + @" and (Status = " + (int)MigrationStatus.Completed + " or Status = " + (int)MigrationStatus.CompletedWithError + @") UNION ALL
+                      SELECT '" + categoryType.ToString() + @"' Category, null TotalItems, null TotalItemsSize, null CompletedItems, null CompletedItemsSize, count(*) as FailedItems, null FailedItemsSizes, null TotalFolders, null TotalFailedFolders FROM ProcessedItem Where Discriminator = 'ProcessedItem'  and CategoryType = " + (int)categoryType + @" and Status = " + (int)MigrationStatus.Error + @" UNION ALL
+                      SELECT '" + categoryType.ToString() + @"' Category, null TotalItems, null TotalItemsSize, null CompletedItems, null CompletedItemsSize, null as FailedItems, sum(Size) FailedItemsSizes, null TotalFolders, null TotalFailedFolders FROM ProcessedItem Where Discriminator = 'ProcessedItem' and CategoryType = " + (int)categoryType + @" and Status = " + (int)MigrationStatus.Error + @" UNION ALL
                       SELECT '" + categoryType.ToString() + @"' Category, null TotalItems, null TotalItemsSize, null CompletedItems, null CompletedItemsSize, null as FailedItems, null FailedItemsSizes, count(*) TotalFolders, null TotalFailedFolders FROM ProcessedItem Where Discriminator = 'Folder' and CategoryType = " + (int)categoryType + @" UNION ALL
-                      SELECT '" + categoryType.ToString() + @"' Category, null TotalItems, null TotalItemsSize, null CompletedItems, null CompletedItemsSize, null as FailedItems, null FailedItemsSizes, null TotalFolders, count(*) TotalFailedFolders FROM ProcessedItem Where Discriminator = 'Folder'  and CategoryType = " + (int)categoryType + @" and Status = " + (int)ProcessedItemStatus.Failed + @") GROUP BY Category";
+                      SELECT '" + categoryType.ToString() + @"' Category, null TotalItems, null TotalItemsSize, null CompletedItems, null CompletedItemsSize, null as FailedItems, null FailedItemsSizes, null TotalFolders, count(*) TotalFailedFolders FROM ProcessedItem Where Discriminator = 'Folder'  and CategoryType = " + (int)categoryType + @" and Status = " + (int)MigrationStatus.Error + @") GROUP BY Category";
         }
 
         #endregion

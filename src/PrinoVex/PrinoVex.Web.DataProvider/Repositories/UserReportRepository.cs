@@ -24,39 +24,39 @@ namespace PrinoVex.Web.DataProvider.Repositories
         public List<UserCategoryDetails> GetAllRecords ()
         {
             var Sql = " SELECT * FROM All_Items";
-            return GetDbContext ().CategoryDetails.FromSql (Sql).ToListAsync ().Result;
+            return GetDbContext ().CategoryDetails.FromSqlRaw (Sql).ToListAsync ().Result;
         }
         public List<UserCategoryDetails> GetAllRecords (CategoryType CategoryType)
         {
             UserDataProvider Db = GetDbContext ();
             var Sql = string.Format (" SELECT * FROM {0}_All", CategoryType.ToString ());
 
-            return Db.CategoryDetails.FromSql (Sql).ToListAsync ().Result;
+            return Db.CategoryDetails.FromSqlRaw (Sql).ToListAsync ().Result;
         }
         public List<UserCategoryDetails> GetAllFailedRecords (CategoryType CategoryType)
         {
             UserDataProvider Db = GetDbContext ();
             var Sql = string.Format (" SELECT * FROM {0}", CategoryType.ToString () + "_Failed");
 
-            return Db.CategoryDetails.FromSql (Sql).ToListAsync ().Result;
+            return Db.CategoryDetails.FromSqlRaw (Sql).ToListAsync ().Result;
         }
         public List<UserCategoryDetails> GetAllFolderRecords (CategoryType CategoryType)
         {
             UserDataProvider Db = GetDbContext ();
             var Sql = string.Format (" SELECT * FROM {0}", CategoryType.ToString () + "_Folder");
 
-            return Db.CategoryDetails.FromSql (Sql).ToListAsync ().Result;
+            return Db.CategoryDetails.FromSqlRaw (Sql).ToListAsync ().Result;
         }
         public List<UserCategoryDetails> GetAllFolderFailedRecords (CategoryType CategoryType)
         {
             UserDataProvider Db = GetDbContext ();
             var Sql = string.Format (" SELECT * FROM {0}", CategoryType.ToString () + "_Folder_Failed");
 
-            return Db.CategoryDetails.FromSql (Sql).ToListAsync ().Result;
+            return Db.CategoryDetails.FromSqlRaw (Sql).ToListAsync ().Result;
         }
         public List<UserAllCategorySummary> GetAllCategorySummary ()
         {
-            return GetDbContext ().UserAllCategorySummary.FromSql (" SELECT * FROM Summary").ToListAsync ().Result;
+            return GetDbContext ().UserAllCategorySummary.FromSqlRaw (" SELECT * FROM Summary").ToListAsync ().Result;
         }
     }
 }

@@ -35,7 +35,7 @@ namespace PrinoVex.Web.DataProvider.Repositories
                 {
                     Sql = "UPDATE User SET MarkedForMigrate = 0;";
                 }
-                context.Database.ExecuteSqlCommand (Sql);
+                context.Database.ExecuteSqlRaw (Sql);
             }
         }
     }
