@@ -14,7 +14,7 @@ namespace PrinoVex.Web.DataProvider
             string folder = Helper.GetAppDataDomainPath(domainName);
             if (!Directory.Exists(folder))
                 Directory.CreateDirectory(folder);
-            folder = folder + "\\" + "MasterDatabase.db";
+            folder = Path.Combine(folder, "MasterDatabase.db");
             return folder;
         }
 

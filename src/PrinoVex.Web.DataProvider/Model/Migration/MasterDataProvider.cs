@@ -1,6 +1,7 @@
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Storage;
+using Newtonsoft.Json;
 using System;
 using PrinoVex.Web.DataProvider.Model.Migration.Views;
 using System.Linq;
@@ -35,6 +36,9 @@ namespace PrinoVex.Web.DataProvider.Model.Migration
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
             modelBuilder.Entity<UserMigrationSummary>().HasNoKey().ToView("UserMigrationSummary");
+            modelBuilder.Entity<Profile>().Property(P => P.MigrationOptions).HasConversion(V => JsonConvert.SerializeObject(V), V => JsonConvert.DeserializeObject<MigrationOptions>(V));
+            modelBuilder.Entity<User>().Property(U => U.Summary).HasConversion(V => JsonConvert.SerializeObject(V), V => JsonConvert.DeserializeObject<MigrationSummary>(V));
+            modelBuilder.Entity<UserJob>().Property(U => U.Summary).HasConversion(V => JsonConvert.SerializeObject(V), V => JsonConvert.DeserializeObject<MigrationSummary>(V));
             base.OnModelCreating(modelBuilder);
         }
         private void CreateDataBaseViews()

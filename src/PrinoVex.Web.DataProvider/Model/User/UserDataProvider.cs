@@ -85,6 +85,8 @@ namespace PrinoVex.Web.DataProvider.Model.User
                     Database.ExecuteSqlRaw(PrepareAllFailedFolderItemsView(CategoryType));
                 }
 
+                Database.ExecuteSqlRaw("CREATE VIEW All_Items AS " + PrepareItemFolderJoinQuery(true) + " ORDER By SourceFolder.SourcePath, Item.sourceName");
+
                 Database.ExecuteSqlRaw("CREATE VIEW  Summary AS Select * From (" +
                     PrepareCategorySummaryQuery(CategoryType.Document) + " UNION ALL " +
                     PrepareCategorySummaryQuery(CategoryType.Calendar) + " UNION ALL " +
