@@ -1,5 +1,7 @@
 using System.IO;
+using Microsoft.Data.Sqlite;
 using Microsoft.EntityFrameworkCore;
+using PrinoVex.Web.Common;
 using PrinoVex.Web.DataProvider.Model.Migration;
 using PrinoVex.Web.DataProvider.Model.User;
 using Xunit;
@@ -47,6 +49,20 @@ namespace PrinoVex.Web.DataProvider.Tests
 
             Assert.Throws<DbUpdateConcurrencyException>(() => folders.Delete(folder));
             Assert.Contains("BaseDbContext -> SaveChanges() - DbUpdateConcurrencyException : Error updating database deleted@example.com DB", ReadLogFrom(logLength));
+        }
+
+        [Fact]
+        public void SaveThatCannotOpenTheDatabaseIsLoggedAndThrown()
+        {
+            string domain = TestDomain.New();
+            var master = new MasterDataProvider(domain);
+            SqliteConnection.ClearAllPools();
+            Directory.Delete(Helper.GetAppDataDomainPath(domain), true);
+            master.Add(new Group());
+            long logLength = LogLength();
+
+            Assert.Throws<SqliteException>(() => master.SaveChanges());
+            Assert.Contains("BaseDbContext -> SaveChanges() : Error updating database Master DB", ReadLogFrom(logLength));
         }
     }
 }

@@ -79,6 +79,7 @@ namespace PrinoVex.Web.DataProvider.Model
                             FunctionName = "BaseDbContext -> SaveChanges()",
                             Message = "Error updating database " + this.Name
                         }.WriteErrorLog (ex, Logger);
+                        throw;
                     }
                 }
             } while (AddException && Count > 0);
