@@ -97,7 +97,7 @@ namespace PrinoVex.Web.DataProvider.Repositories
         public T GetByID(long id)
         {
             var dataContext = GetDbContext();
-            return dataContext.Set<T>().Where(T => T.ID == id).AsNoTracking().FirstOrDefault();
+            return dataContext.Set<T>().Where(Entity => Entity.ID == id).AsNoTracking().FirstOrDefault();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -58,9 +58,9 @@ namespace PrinoVex.Web.DataProvider.Model.Migration
             StringBuilder UserSummaryView = new StringBuilder(1024);
             StringBuilder CategoryFields = new StringBuilder(1024);
             CategoryFields.Append(" Document.SourceEmailID UserEmailID");
-            foreach (var categories in Enum.GetNames(typeof(CategoryType)))
+            foreach (var categoryTypeName in Enum.GetNames(typeof(CategoryType)))
             {
-                var type = (CategoryType)Enum.Parse(typeof(CategoryType), categories);
+                var type = (CategoryType)Enum.Parse(typeof(CategoryType), categoryTypeName);
                 CategoryFields.Append($", ");
                 CategoryFields.Append($" IFNULL(sum({type}ReadCount),0) {type}ReadCount, IFNULL(sum({type}ProcessedCount),0) {type}ProcessedCount, IFNULL(sum({type}FailedCount),0) {type}FailedCount, IFNULL(sum({type}ProcessedSize),0) {type}ProcessedSize ");
             }
@@ -87,7 +87,7 @@ namespace PrinoVex.Web.DataProvider.Model.Migration
         private DbSet<ProfileJob> ProfileJobEntity { get; set; }
         private DbSet<LicenceInfo> LicenceInfoEntity { get; set; }
         private DbSet<UserJob> UserJobEntity { get; set; }
-        private DbSet<Group> GroupIDEntity { get; set; }
+        private DbSet<Group> GroupEntity { get; set; }
         public DbSet<UserMigrationSummary> UserMigrationSummary { get; set; }
     }
 }
