@@ -14,8 +14,7 @@ namespace PrinoVex.Web.DataProvider
             string folder = Helper.GetAppDataDomainPath(domainName);
             if (!Directory.Exists(folder))
                 Directory.CreateDirectory(folder);
-            folder = Path.Combine(folder, "MasterDatabase.db");
-            return folder;
+            return Path.Combine(folder, "MasterDatabase.db");
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -24,8 +23,7 @@ namespace PrinoVex.Web.DataProvider
             string folder = Helper.GetAppDataDomainUserPath(DomainName, UserEmail);
             if (!Directory.Exists(folder))
                 Directory.CreateDirectory(folder);
-            folder = folder + "" + UserEmail + "_" + Profile + ".db";
-            return folder;
+            return folder + UserEmail + "_" + Profile + ".db";
         }
 
     }

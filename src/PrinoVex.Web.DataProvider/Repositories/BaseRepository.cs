@@ -14,15 +14,13 @@ namespace PrinoVex.Web.DataProvider.Repositories
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual IEnumerable<T> GetAll()
         {
-            var entities = GetDbContext().Set<T>().AsNoTracking();
-            return entities;
+            return GetDbContext().Set<T>().AsNoTracking();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual IEnumerable<T> Search(Expression<Func<T, bool>> predicate)
         {
-            var entity = GetDbContext().Set<T>().Where(predicate).AsNoTracking();
-            return entity;
+            return GetDbContext().Set<T>().Where(predicate).AsNoTracking();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

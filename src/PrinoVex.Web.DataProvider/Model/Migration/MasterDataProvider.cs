@@ -61,7 +61,7 @@ namespace PrinoVex.Web.DataProvider.Model.Migration
             foreach (var categoryTypeName in Enum.GetNames(typeof(CategoryType)))
             {
                 var type = (CategoryType)Enum.Parse(typeof(CategoryType), categoryTypeName);
-                CategoryFields.Append($", ");
+                CategoryFields.Append(", ");
                 CategoryFields.Append($" IFNULL(sum({type}ReadCount),0) {type}ReadCount, IFNULL(sum({type}ProcessedCount),0) {type}ProcessedCount, IFNULL(sum({type}FailedCount),0) {type}FailedCount, IFNULL(sum({type}ProcessedSize),0) {type}ProcessedSize ");
             }
             UserSummaryView.AppendLine("SELECT " + CategoryFields.ToString() + " From ( ");

@@ -43,9 +43,8 @@ namespace PrinoVex.Web.DataProvider.Model.User
                     if (value != "null" && !string.IsNullOrEmpty (value))
                     {
                         JObject JResult = JsonConvert.DeserializeObject<JObject> (value);
-                        Type ErrorType = typeof (Error);
                         ErrorCode ErrorCode = (ErrorCode) Enum.Parse (typeof (ErrorCode), (String) JResult["ErrorStatusCode"]);
-                        Error Error = (Error) Activator.CreateInstance (ErrorType, ErrorCode);
+                        Error Error = (Error) Activator.CreateInstance (typeof (Error), ErrorCode);
                         Error.ErrorExceptionJson = JResult["ErrorException"].ToString ();
                         Error.HTTPErrorCode = (Int32) JResult["HTTPErrorCode"].ToObject (typeof (Int32));
                         Error.ErrorMessage = JResult["ErrorMessage"].ToString ();
